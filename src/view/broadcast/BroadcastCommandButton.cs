@@ -1,4 +1,4 @@
-using pecastarter.component;
+using pecastarter.view.component;
 using pecastarter.viewmodel;
 using System.ComponentModel;
 using System.Windows;

@@ -1,5 +1,5 @@
 using System.Windows.Controls;
-using pecastarter.component;
+using pecastarter.view.component;
 using System.Windows;
 namespace pecastarter.view.page {
 	/// <summary>
@@ -8,6 +8,8 @@ namespace pecastarter.view.page {
 	public partial class ExternalSource : PageFrame {
 		public ExternalSource() {
 			InitializeComponent();
+			// PeerCastのfetchが受け付けるストリームの種類
+			type.ItemsSource = new[] { "WMV", "FLV", "MKV", "WEBM", "MP3", "OGG", "OGM", "NSV", "RAW" };
 			
 			// ビューモデル
 			DataContext = new viewmodel.ExternalSourceViewModel();
@@ -47,6 +49,15 @@ namespace pecastarter.view.page {
 			contact.GetBindingExpression(ComboBox.TextProperty).UpdateTarget();
 			comment.GetBindingExpression(ComboBox.TextProperty).UpdateTarget();
 			type.GetBindingExpression(ComboBox.SelectedValueProperty).UpdateTarget();
+		}
+
+		/// <summary>
+		/// 履歴の項目の削除ボタン。その項目を持つコンボボックスの履歴から消す
+		/// </summary>
+		private void button_Click(object sender, RoutedEventArgs e) {
+			Button button = (Button)sender;
+			ItemsControl.ItemsControlFromItemContainer(ItemsControl.ContainerFromElement(null, button)).Items.Remove(button.DataContext);
+			e.Handled = true;
 		}
 
 		private void saveFromComboBox(ComboBox target) {

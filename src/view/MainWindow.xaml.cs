@@ -31,8 +31,8 @@ namespace pecastarter.view {
 				settings.save();
 				updateNotifyIcon();
 			};
-			// 切断までのカウントダウンを表示する
-			new DispatcherTimer(TimeSpan.FromSeconds(1), DispatcherPriority.Normal, (sender, e) => stopButton.updateContent(), Dispatcher).Start();
+			// 切断までのカウントダウンを表示する(このコンストラクタでタイマーは動き出す)
+			new DispatcherTimer(TimeSpan.FromSeconds(1), DispatcherPriority.Normal, (sender, e) => stopButton.updateContent(), Dispatcher);
 		}
 
 		/// <summary>

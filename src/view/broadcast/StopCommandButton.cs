@@ -87,12 +87,13 @@ namespace pecastarter.view.broadcast
                                 if (vm.countOfStop == 0)
                                 {
                                     // The window is disabled through the dispatcher because this
-                                    // runs on the worker thread.
-                                    parent.Dispatcher.Invoke(new Action(() => { parent.IsEnabled = false; }));
+                                    // runs on the worker thread; BeginInvoke does not wait for the UI
+                                    // thread, which may be blocked on this lock by a cancel click.
+                                    parent.Dispatcher.BeginInvoke(new Action(() => { parent.IsEnabled = false; }));
                                     // The stop runs while the lock is held, so a cancel click
                                     // blocks until it finishes.
                                     vm.stopCommand.Execute(null);
-                                    parent.Dispatcher.Invoke(new Action(() => { parent.statusTextBox.Text = "リレーを切断しました"; }));
+                                    parent.Dispatcher.BeginInvoke(new Action(() => { parent.statusTextBox.Text = "リレーを切断しました"; }));
                                     break;
                                 }
                             }

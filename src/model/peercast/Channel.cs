@@ -28,10 +28,10 @@ namespace pecastarter.model.peercast {
 			/// </summary>
 			public Track(XElement track) {
 				title = track.Attribute("title").Value;
-				artist = track.Attribute("artist").Value;;
-				album = track.Attribute("album").Value;;
-				genre = track.Attribute("genre").Value;;
-				contact = track.Attribute("contact").Value;;
+				artist = track.Attribute("artist").Value;
+				album = track.Attribute("album").Value;
+				genre = track.Attribute("genre").Value;
+				contact = track.Attribute("contact").Value;
 			}
 		}
 
@@ -73,10 +73,10 @@ namespace pecastarter.model.peercast {
 			name = channel.Attribute("name").Value;
 			id = channel.Attribute("id").Value;
 			type = channel.Attribute("type").Value;
-			genre = channel.Attribute("genre").Value;;
-			desc = channel.Attribute("desc").Value;;
-			url = channel.Attribute("url").Value;;
-			comment = channel.Attribute("comment").Value;;
+			genre = channel.Attribute("genre").Value;
+			desc = channel.Attribute("desc").Value;
+			url = channel.Attribute("url").Value;
+			comment = channel.Attribute("comment").Value;
 		
 			relay = new Relay(channel.Element("relay"));
 			track = new Track(channel.Element("track"));

@@ -3,8 +3,7 @@ namespace pecastarter.common
     public enum Status
     {
         /// <summary>
-        /// The order gives the integer values, so changing it changes the broadcast check in
-        /// ChannelList.
+        /// The names are PeerCast's relay status texts; Channel.Relay parses them by name.
         /// </summary>
         BROADCAST, CLOSE, CONNECT, ERROR, IDLE, RECEIVE, SEARCH
     }

@@ -57,9 +57,7 @@ namespace pecastarter.model.peercast
                 //リレーのステータスが配信中のものだけ
                 foreach (Channel channel in this)
                 {
-                    // Both enums are compared by their integer values, so the relay status order
-                    // must match Status, where BROADCAST is 0.
-                    if ((int)channel.relay.status == (int)common.Status.BROADCAST)
+                    if (channel.relay.status == common.Status.BROADCAST)
                     {
                         broadcastList.Add(channel);
                     }

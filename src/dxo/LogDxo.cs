@@ -12,18 +12,16 @@ namespace pecastarter.dxo
         /// </summary>
         /// <param name="dto">dtoData</param>
         /// <returns>変換後のEntityデータ</returns>
-        public static Log toEntity( LogDto dto)
+        public static Log toEntity(LogDto dto)
         {
             // Only genre, description and comment are copied; other entity fields keep their
             // defaults.
-            Log entity = new Log
+            return new Log
             {
                 genre = dto.genre,
                 description = dto.description,
                 comment = dto.comment,
             };
-
-            return entity;
         }
     }
 }
